@@ -4,13 +4,10 @@ namespace Welririx.Resources
 	using System.Web; 
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using Welririx.Util;
 	using Welririx.UI.Web.Controls; 
 	using Welririx.Core;
 	using UI = Welririx.UI;
 	using Data = Welririx.Core.Data;
-	using Resources = Welririx.Core.Resources;
-	using APT = Welririx.Core.ZalleviaPresentationTier;
 	using ServerApplication =  Welririx.Core.ServerApplication;
 
 

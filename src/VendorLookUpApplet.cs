@@ -8,19 +8,11 @@ using System.Collections;
 
 using Welririx.UI.Web.Controls;
 using Core = Welririx.Core;
-using Commands = Welririx.Core.Commands;
 using Data = Welririx.Core.Data;
 using Events = Welririx.UI.Web.Events;
 using Welririx.Search;
-using Resources = Welririx.Core.Resources;
-using Rules = Welririx.Core.Rules;
 using ServerApplication = Welririx.Core.ServerApplication;
 using UI = Welririx.UI;
-using WebApplication = Welririx.Core.WebApplication;
-using Reporting = Welririx.Core.Reporting;
-using Welririx.LinkUtil;
-using ComponentCollections = Welririx.Core.Business.ComponentCollections;
-using Client = Welririx.Core.Resources.Client;
 
 namespace Welririx.Resources
 {

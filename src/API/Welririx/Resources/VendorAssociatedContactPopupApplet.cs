@@ -2,13 +2,10 @@ using System;
 
 using Welririx.Collections.Specialized;
 using Welririx.Core;
-using Welririx.Core.ServerApplication;
 using Welririx.Core.Business;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.Util.CachedReports;
-using Welririx.List.FilterListing;
 
 namespace Welririx.Resources
 {

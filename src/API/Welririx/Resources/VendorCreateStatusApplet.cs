@@ -4,7 +4,6 @@ using System.Web;
 
 using Welririx.Collections.Specialized;
 using Welririx.Core;
-using Welririx.Core.ServerApplication;
 using Welririx.Core.Business;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Events;
