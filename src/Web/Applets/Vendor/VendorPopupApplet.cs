@@ -76,7 +76,7 @@ namespace Welririx.Resources
 
 			result = Result.Success;
 
-			grid = (GridState)GetControlValueContaining("sGrid");
+			grid = (GridState)GetControlValueContaining("gdSearch");
 			
 			// There should only be one item selected.
 			if (grid != null && (grid.SelectedRows.Count == 1))
@@ -177,16 +177,16 @@ namespace Welririx.Resources
 				orGroup = new DBOperativeCollection();
 
 				orGroup.Add(new IDOperativeByCommonID("Resources", "Vendor.EffectiveDate", ComparisonOperator.Is, "null"));
-				orGroup.Add(new IDOperativeByCommonID("Resources", "Vendor.EffectiveDate", ComparisonOperator.LessThanOrEqual, ServerApplication.GetDateToday()));
+				orGroup.Add(new IDOperativeByCommonID("Resources", "Vendor.EffectiveDate", ComparisonOperator.LessThanOrEqualTo, ServerApplication.GetDateToday()));
 
-				searchCriteria.Add(new IDOpNestCollection(orGroup, Concatinator.And, Concatinator.None));
+				searchCriteria.Add(new IDOpNestCollection(orGroup, Concatinator.Or, Concatinator.And));
 
 				orGroup = new DBOperativeCollection();
 
 				orGroup.Add(new IDOperativeByCommonID("Resources", "Vendor.ExpireDate", ComparisonOperator.Is, "null"));
 				orGroup.Add(new IDOperativeByCommonID("Resources", "Vendor.ExpireDate", ComparisonOperator.GreaterThan, ServerApplication.GetDateToday()));
 
-				searchCriteria.Add(new IDOpNestCollection(orGroup, Concatinator.And, Concatinator.None));
+				searchCriteria.Add(new IDOpNestCollection(orGroup, Concatinator.Or, Concatinator.And));
 			}
 
 			result = base.PerformSearch(searchCriteria, false);

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<wx:AttachmentsCtl Bind="Vendor.VendorKey" runat="server"/>

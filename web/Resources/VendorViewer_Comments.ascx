@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<wx:HTMLComments Bind="Vendor.Comments" runat="server"/>
