@@ -160,7 +160,7 @@ namespace Welririx.UI.Web
 		/// <summary>The controls of the current page; none without a page.</summary>
 		static IEnumerable<Control> PageControls()
 		{
-			Control page = HttpContext.Current?.Handler as Control;
+			Control page = HttpContext.Current?.Handler as Controls.Page;
 			return page == null ? Enumerable.Empty<Control>() : ControlTree.All(page);
 		}
 
