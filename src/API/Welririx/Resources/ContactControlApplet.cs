@@ -10,10 +10,12 @@ namespace Welririx.Resources
 		/// <summary>The selected ContactKey; null before a selection.</summary>
 		public object PrimaryKey { get; private set; }
 
+		/// <summary>Shows the contact list in the host's container.</summary>
 		public override Result InitView() { return SetViewPage(PagePath + "/ContactControl.ascx"); }
 
 		protected override Result InitialLoad() { return PerformSearch(); }
 
+		/// <summary>Takes the key of the one ticked contact.</summary>
 		public Result OnSelectContact()
 		{
 			GridState grid = (GridState)GetControlValueContaining("gdSearch");

@@ -27,6 +27,7 @@ namespace Welririx.Resources
 
 		protected override Result InitialLoad() { return PerformSearch(); }
 
+		/// <summary>Returns the code of the one ticked manufacturer.</summary>
 		public Result OnSelectManufacturer()
 		{
 			Result res = Result.Success;

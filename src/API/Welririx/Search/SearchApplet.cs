@@ -16,12 +16,14 @@ namespace Welririx.Search
 		/// <summary>The search panel that Search.aspx shows in its container SearchEdit.</summary>
 		public string PanelUrl { get { return (string)GetStateValue("PanelUrl"); } }
 
+		/// <summary>Opens the search page, modal or not, with the panel panelUrl.</summary>
 		public Result InitView(bool bModal, string panelUrl)
 		{
 			SaveStateValue("PanelUrl", panelUrl);
 			return bModal ? OpenModalWindow(PageUrl, 800, 636, null) : SetViewPage(PageUrl);
 		}
 
+		/// <summary>Searches with the applet's bound EditBoxes.</summary>
 		public virtual Result PerformSearch() { return PerformSearch(null, false); }
 
 		/// <summary>

@@ -10,6 +10,7 @@ namespace Welririx.Collections.Specialized
 	{
 		readonly ArrayList items = new ArrayList();
 
+		/// <summary>An empty collection of itemType items of parent.</summary>
 		public ComponentCollection(object parent, Type itemType)
 		{
 			Parent = parent;
@@ -18,7 +19,9 @@ namespace Welririx.Collections.Specialized
 
 		/// <summary>Whether the items load with the parent.</summary>
 		public bool AutoLoad { get; set; } = true;
+		/// <summary>The component that owns the items.</summary>
 		public object Parent { get; }
+		/// <summary>The type of the items.</summary>
 		public Type ItemType { get; }
 
 		/// <summary>The items' property that holds the parent.</summary>
@@ -32,8 +35,11 @@ namespace Welririx.Collections.Specialized
 			return Result.Success;
 		}
 
+		/// <summary>Removes an item.</summary>
 		public void Remove(object item) { items.Remove(item); }
+		/// <summary>Removes all items.</summary>
 		public void Clear() { items.Clear(); }
+		/// <summary>The items.</summary>
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 	}
 
@@ -42,8 +48,11 @@ namespace Welririx.Collections.Specialized
 	{
 		readonly Hashtable items = new Hashtable();
 
+		/// <summary>Keeps component under id.</summary>
 		public void Add(object component, string id) { items[id] = component; }
+		/// <summary>The component kept under id; null if none.</summary>
 		public object GetByID(string id) { return items[id]; }
+		/// <summary>Forgets all components.</summary>
 		public void Clear() { items.Clear(); }
 	}
 }

@@ -47,6 +47,7 @@ namespace Welririx.Core.Business
 				p.SetValue(this, Activator.CreateInstance(p.PropertyType), null);
 		}
 
+		/// <summary>Whether Add and Update also save the child collections.</summary>
 		public bool ProcessCollectionsRecursively { get; set; }
 
 		string Table { get { return GetType().Name; } }
@@ -219,8 +220,10 @@ namespace Welririx.Core.Business
 			return Result.Success;
 		}
 
+		/// <summary>Commits the held transaction and closes its connection.</summary>
 		public Result CommitTransaction() { return EndTransaction(true); }
 
+		/// <summary>Rolls the held transaction back and closes its connection.</summary>
 		public Result RollBackTransaction() { return EndTransaction(false); }
 
 		Result EndTransaction(bool commit)
@@ -243,6 +246,7 @@ namespace Welririx.Core.Business
 			return Result.Success;
 		}
 
+		/// <summary>The value of property name.</summary>
 		public object GetProperty(string name) { return GetType().GetProperty(name).GetValue(this, null); }
 	}
 }

@@ -68,6 +68,7 @@ namespace Welririx.Core.Data
 		readonly DBOperativeCollection items;
 		readonly Concatinator itemJoin;
 
+		/// <summary>items joined by itemConcatinator, joined to what precedes by concatinator.</summary>
 		public IDOpNestCollection(DBOperativeCollection items, Concatinator itemConcatinator, Concatinator concatinator)
 		{
 			this.items = items;

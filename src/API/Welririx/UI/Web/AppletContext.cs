@@ -13,9 +13,13 @@ namespace Welririx.UI.Web
 	{
 		int lastId;
 
+		/// <summary>The signed-in user.</summary>
 		public object CurrentUser { get; set; }
+		/// <summary>The live applets by instance id.</summary>
 		public Dictionary<string, VisualApplet> Applets { get; } = new Dictionary<string, VisualApplet>();
+		/// <summary>The stack of views; the last shows.</summary>
 		public List<View> Views { get; } = new List<View>();
+		/// <summary>The messages to show next.</summary>
 		public List<string> Messages { get; } = new List<string>();
 
 		/// <summary>The context of the current session's user.</summary>
@@ -59,8 +63,11 @@ namespace Welririx.UI.Web
 			Title = title;
 		}
 
+		/// <summary>The applet the view shows.</summary>
 		public VisualApplet Applet { get; }
+		/// <summary>The window title given to OpenModalWindow.</summary>
 		public string Title { get; }
+		/// <summary>The page with ?Applet=<instance id>.</summary>
 		public string Url { get { return Path + "?Applet=" + Applet.VContext.InstanceId; } }
 		/// <summary>The page's file name.</summary>
 		public string ViewPage { get { return System.IO.Path.GetFileName(Path); } }
@@ -79,8 +86,11 @@ namespace Welririx.UI.Web
 			InstanceId = instanceId;
 		}
 
+		/// <summary>The applet's id in the context.</summary>
 		public string InstanceId { get; }
+		/// <summary>The ClientID of the control that fired the event.</summary>
 		public string SourceID { get; set; }
+		/// <summary>The values of the applet's controls by ClientID.</summary>
 		public IDictionary ControlValues { get; } = new Hashtable();
 		/// <summary>The applet's current view.</summary>
 		public View Page { get { return applet.TopView; } }
@@ -96,8 +106,11 @@ namespace Welririx.UI.Web
 			Applet = applet;
 		}
 
+		/// <summary>The child's applet type.</summary>
 		public string Moniker { get; }
+		/// <summary>The owner's component path the child's selection goes to.</summary>
 		public string Bind { get; }
+		/// <summary>The child applet.</summary>
 		public VisualApplet Applet { get; }
 	}
 
@@ -107,6 +120,7 @@ namespace Welririx.UI.Web
 	/// <summary>A page, the namespace of its business object and the object's CompList id.</summary>
 	public class BusObjPageItem
 	{
+		/// <summary>Page page shows component compId of namespace ns.</summary>
 		public BusObjPageItem(string page, string ns, string compId)
 		{
 			Page = page;
@@ -114,8 +128,11 @@ namespace Welririx.UI.Web
 			CompId = compId;
 		}
 
+		/// <summary>The page's file name.</summary>
 		public string Page { get; }
+		/// <summary>The business object's namespace.</summary>
 		public string Namespace { get; }
+		/// <summary>The business object's CompList id.</summary>
 		public string CompId { get; }
 	}
 }

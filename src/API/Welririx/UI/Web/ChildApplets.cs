@@ -26,6 +26,7 @@ namespace Welririx.UI.Web
 	/// <summary>An applet that views and edits one business object on tabs.</summary>
 	public class InfoViewerApplet : VisualApplet
 	{
+		/// <summary>Opens the viewer of the object with key.</summary>
 		public virtual Result InitView(object key) { return Result.Success; }
 
 		/// <summary>Records compId as the main component, the one DefaultUpdateRule saves.</summary>

@@ -10,13 +10,16 @@ namespace Welririx.UI.Web.Events
 	[Serializable]
 	public class CmdZoom
 	{
+		/// <summary>A zoom to applet moniker with key.</summary>
 		public CmdZoom(string moniker, object key, object caller)
 		{
 			Moniker = moniker;
 			Key = key;
 		}
 
+		/// <summary>The applet to start.</summary>
 		public string Moniker { get; }
+		/// <summary>The argument of its InitView.</summary>
 		public object Key { get; }
 
 		internal Result Execute(VisualApplet caller) { return caller.Context.CallApplet(Moniker, caller, null, Key); }

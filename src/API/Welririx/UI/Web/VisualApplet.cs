@@ -22,10 +22,15 @@ namespace Welririx.UI.Web
 		/// <summary>The applet that hosts this one in its view; null for an applet with views of its own.</summary>
 		internal VisualApplet Owner;
 
+		/// <summary>The user's applet context.</summary>
 		public AppletContext Context { get; internal set; }
+		/// <summary>The applet's side of the request.</summary>
 		public VisualContext VContext { get; internal set; }
+		/// <summary>The applet's business components by ID.</summary>
 		public ComponentList CompList { get; } = new ComponentList();
+		/// <summary>The child applets hosted in the applet's views.</summary>
 		public List<VisualDelegate> ChildDelegates { get; } = new List<VisualDelegate>();
+		/// <summary>Where the module's views are.</summary>
 		public string PagePath { get { return "~/Resources"; } }
 
 		internal View TopView { get { return Context.Views.LastOrDefault(v => v.Applet == this) ?? hosted; } }
@@ -42,7 +47,9 @@ namespace Welririx.UI.Web
 
 		#region Components
 
+		/// <summary>A new business component of the type named.</summary>
 		public object NewComponent(string type) { return Activator.CreateInstance(typeof(VisualApplet).Assembly.GetType(type, true)); }
+		/// <summary>A new business component of the type named, for user.</summary>
 		public object NewComponent(string type, object user) { return NewComponent(type); }
 
 		/// <summary>The value at path: a CompList id, then properties; null where a step is missing.</summary>
@@ -52,6 +59,7 @@ namespace Welririx.UI.Web
 			return GetPath(CompList.GetByID(path.Substring(0, i)), path.Substring(i + 1));
 		}
 
+		/// <summary>Sets the value at path: a CompList id, then properties.</summary>
 		public Result SetComponentProperty(string path, object value)
 		{
 			int i = path.IndexOf('.');
@@ -90,6 +98,7 @@ namespace Welririx.UI.Web
 
 		#region Views
 
+		/// <summary>Opens the applet's first view.</summary>
 		public virtual Result InitView() { return Result.Success; }
 
 		/// <summary>Replaces the applet's top view, or shows the first; a hosted applet only records it.</summary>
@@ -104,17 +113,23 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
+		/// <summary>Shows page url next.</summary>
 		public Result OpenWindow(string url, int width, int height) { return OpenModalWindow(url, width, height, null); }
 
+		/// <summary>Shows page url next, with title.</summary>
 		public Result OpenModalWindow(string url, int width, int height, string title)
 		{
 			Context.Views.Add(new View(url, this, title));
 			return Result.Success;
 		}
 
+		/// <summary>Closes the applet's top view.</summary>
 		public Result CloseModalView() { return Close(false); }
+		/// <summary>Closes the applet's top view, handing on values.</summary>
 		public Result CloseModalView(bool refresh, params object[] values) { return Close(false, values); }
+		/// <summary>Closes the applet's top view.</summary>
 		public Result CloseWindow() { return Close(false); }
+		/// <summary>Closes all of the applet's views.</summary>
 		public Result CloseView() { return Close(true); }
 
 		/// <summary>Closes everything; the home page shows next.</summary>
@@ -149,6 +164,7 @@ namespace Welririx.UI.Web
 			return Callback == null ? Result.Success : Callback(values);
 		}
 
+		/// <summary>Starts applet moniker with args; callback gets its values when it closes.</summary>
 		public Result CallChildApplet(string moniker, EventDelegate callback, params object[] args)
 		{
 			return Context.CallApplet(moniker, this, callback, args);
@@ -176,6 +192,7 @@ namespace Welririx.UI.Web
 			return PageControls().FirstOrDefault(c => c.ID != null && (c.ID == id || c.ClientID == id));
 		}
 
+		/// <summary>The value of the control with ClientID name.</summary>
 		public object GetControlValue(string name) { return VContext.ControlValues[name]; }
 
 		/// <summary>The ControlValues key equal to name or ending in "_" + name; null if none.</summary>
@@ -186,6 +203,7 @@ namespace Welririx.UI.Web
 
 		string Containing(string part) { return VContext.ControlValues.Keys.Cast<string>().FirstOrDefault(k => k.Contains(part)); }
 
+		/// <summary>The value of the control whose ClientID contains part; null if none.</summary>
 		public object GetControlValueContaining(string part)
 		{
 			string key = Containing(part);
@@ -203,8 +221,11 @@ namespace Welririx.UI.Web
 
 		#region Messages
 
+		/// <summary>Shows text on the next page.</summary>
 		public void OpenMessageBox(string text) { Context.Messages.Add(text); }
+		/// <summary>Shows the error on the next page.</summary>
 		public void OpenErrorBox(Exception e) { Context.Messages.Add(e.Message); }
+		/// <summary>Shows a control's validation message on the next page.</summary>
 		public void SetValidationMessage(string controlId, string text) { Context.Messages.Add(text); }
 
 		/// <summary>Whether the applet's Required EditBoxes are filled and its Date EditBoxes hold dates; else messages.</summary>
@@ -225,18 +246,22 @@ namespace Welririx.UI.Web
 			return valid;
 		}
 
+		/// <summary>An error unless every hosted child's controls are valid.</summary>
 		public Result ValidateChildApplets()
 		{
 			return ChildDelegates.All(d => d.Applet.ValidatePageControls()) ? Result.Success : Result.Error("Invalid values.");
 		}
 
+		/// <summary>The text of id in the applet's Strings.</summary>
 		public string LoadLocalString(string id) { return ServerApplication.Strings.LoadLocalString(id, this); }
 		#endregion
 
 		#region Children
 
+		/// <summary>The hosted child applet moniker; null if none.</summary>
 		public VisualDelegate FindChild(string moniker) { return ChildDelegates.FirstOrDefault(d => d.Moniker == moniker); }
 
+		/// <summary>The value of a hosted child's property.</summary>
 		public object GetDelegateProperty(VisualDelegate child, string name) { return GetPath(child.Applet, name); }
 
 		/// <summary>The child applet moniker hosted in this applet's view, bound to bind; created on first show.</summary>
@@ -286,6 +311,7 @@ namespace Welririx.UI.Web
 
 		protected virtual Result DeleteGridRows(GridState gs, string comp) { return Result.Success; }
 
+		/// <summary>The applet's pages and their main business objects.</summary>
 		public virtual Result GetMainBusObjPageCollection(out BusObjPageCollection BusObjColl)
 		{
 			BusObjColl = new BusObjPageCollection();

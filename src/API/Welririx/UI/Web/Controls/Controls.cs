@@ -13,10 +13,15 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>A text box; DataType "Date" gives a DateTime; LookupCommand adds a "..." button; Command fires on change.</summary>
 	public class EditBox : TextBox, IValueControl, IPostBackEventHandler
 	{
+		/// <summary>The component path shown and edited.</summary>
 		public string Bind { get; set; }
+		/// <summary>Whether ValidatePageControls needs a value.</summary>
 		public bool Required { get; set; }
+		/// <summary>"Date" for a date.</summary>
 		public string DataType { get; set; }
+		/// <summary>The applet method of the "..." button.</summary>
 		public string LookupCommand { get; set; }
+		/// <summary>The applet method fired when the text changes.</summary>
 		public string Command { get; set; }
 
 		/// <summary>The text; with DataType "Date" a DateTime, NullDefault.DateTimeDefault when empty, the text when no date.</summary>
@@ -47,32 +52,39 @@ namespace Welririx.UI.Web.Controls
 				ControlTree.AppletOf(this).FireEvent(Command, ClientID);
 		}
 
+		/// <summary>Fires LookupCommand with this box as source.</summary>
 		public void RaisePostBackEvent(string argument) { ControlTree.AppletOf(this).FireEvent(LookupCommand, ClientID); }
 	}
 
 	/// <summary>A check box; its value is Checked.</summary>
 	public class CheckBox : System.Web.UI.WebControls.CheckBox, IValueControl
 	{
+		/// <summary>The component path shown and edited.</summary>
 		public string Bind { get; set; }
+		/// <summary>Whether it is ticked.</summary>
 		public object Value { get { return Checked; } set { Checked = Convert.ToBoolean(value); } }
 	}
 
 	/// <summary>A text to read.</summary>
 	public class Label : System.Web.UI.WebControls.Label, IValueControl
 	{
+		/// <summary>The component path shown.</summary>
 		public string Bind { get; set; }
+		/// <summary>The text.</summary>
 		public object Value { get { return Text; } set { Text = ControlTree.Show(value); } }
 	}
 
 	/// <summary>A text box of several lines.</summary>
 	public class HTMLComments : EditBox
 	{
+		/// <summary>An empty box of several lines.</summary>
 		public HTMLComments() { TextMode = TextBoxMode.MultiLine; }
 	}
 
 	/// <summary>A button that fires applet method Command.</summary>
 	public class Button : System.Web.UI.WebControls.Button
 	{
+		/// <summary>The applet method fired on click.</summary>
 		public new string Command { get; set; }
 
 		protected override void OnClick(EventArgs e)
@@ -85,7 +97,9 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>A link that fires applet method Command, or runs ClickCommand when set.</summary>
 	public class TextButton : LinkButton
 	{
+		/// <summary>The applet method fired on click.</summary>
 		public new string Command { get; set; }
+		/// <summary>The zoom run on click instead of Command.</summary>
 		public CmdZoom ClickCommand { get { return (CmdZoom)ViewState["ClickCommand"]; } set { ViewState["ClickCommand"] = value; } }
 
 		protected override void OnClick(EventArgs e)
@@ -111,8 +125,11 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>A naming container that loads the .ascx Src, or hosts child applet Moniker, bound to Bind, and shows its view.</summary>
 	public class UserControlContainer : Control, INamingContainer
 	{
+		/// <summary>The user control to show.</summary>
 		public string Src { get; set; }
+		/// <summary>The child applet to host.</summary>
 		public string Moniker { get; set; }
+		/// <summary>The owner's component path of the child's selection.</summary>
 		public string Bind { get; set; }
 		internal VisualApplet Child;
 
@@ -152,8 +169,11 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>A tab: its header fires Method with args [ID] on applet AppletId; LoadContent shows an .ascx, kept across postbacks.</summary>
 	public class TabPage : Control, INamingContainer, IPostBackEventHandler
 	{
+		/// <summary>The header's text.</summary>
 		public string Text { get; set; }
+		/// <summary>The applet method fired by the header.</summary>
 		public string Method { get; set; }
+		/// <summary>The instance id of the applet the header fires on.</summary>
 		public string AppletId { get { return (string)ViewState["AppletId"]; } set { ViewState["AppletId"] = value; } }
 
 		/// <summary>Shows url in this tab and empties the others.</summary>
@@ -176,12 +196,14 @@ namespace Welririx.UI.Web.Controls
 				ControlTree.Load(this, (string)ViewState["Url"]);
 		}
 
+		/// <summary>Fires Method with args [ID] and the pane as source.</summary>
 		public void RaisePostBackEvent(string argument) { AppletContext.Current.Applets[AppletId].FireEvent(Method, Parent.ClientID, ID); }
 	}
 
 	/// <summary>Lists and uploads the files of web/Attachments/&lt;Bind value&gt;/, once the value is a saved key.</summary>
 	public class AttachmentsCtl : WebControl
 	{
+		/// <summary>The component path of the key that names the folder.</summary>
 		public string Bind { get; set; }
 
 		/// <summary>The folder's URL; null until the value is a saved key.</summary>

@@ -12,7 +12,9 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>A column of a Grid; Bind is relative to a row.</summary>
 	public class GridColumn : Control
 	{
+		/// <summary>The value's path relative to a row.</summary>
 		public string Bind { get; set; }
+		/// <summary>The column's heading.</summary>
 		public string HeaderText { get; set; }
 		/// <summary>The applet that the column's link starts with the row's key.</summary>
 		public string ZoomMoniker { get; set; }
@@ -30,10 +32,13 @@ namespace Welririx.UI.Web.Controls
 		GridState state;
 		EditBox[] inputs = new EditBox[0];
 
+		/// <summary>The path of the collection it shows; none for search results.</summary>
 		public string Bind { get; set; }
 		/// <summary>The path, relative to a row, of the row's key.</summary>
 		public string KeyBind { get; set; }
+		/// <summary>Whether it has an input row and Add.</summary>
 		public bool AllowAdd { get; set; }
+		/// <summary>Whether it has Delete.</summary>
 		public bool AllowDelete { get; set; }
 		/// <summary>The applet method that Delete fires; DeleteGridRows when none.</summary>
 		public string DeleteCommand { get; set; }
@@ -148,11 +153,17 @@ namespace Welririx.UI.Web.Controls
 	/// <summary>The state of a Grid: its rows, the ticked, added and deleted ones.</summary>
 	public class GridState
 	{
+		/// <summary>The path of the grid's collection; null for search results.</summary>
 		public string Bind;
+		/// <summary>The path, relative to a row, of the row's key.</summary>
 		public string KeyBind;
+		/// <summary>The grid's columns.</summary>
 		public GridColumn[] Columns = new GridColumn[0];
+		/// <summary>The rows shown.</summary>
 		public List<GridRow> Rows = new List<GridRow>();
+		/// <summary>The ticked rows.</summary>
 		public List<GridRow> SelectedRows = new List<GridRow>();
+		/// <summary>The rows of the input row being added.</summary>
 		public List<GridRow> AddedRows = new List<GridRow>();
 		/// <summary>The keys of the rows to delete, typed as KeyBind's value.</summary>
 		public ArrayList DeletedKeys = new ArrayList();
@@ -175,21 +186,28 @@ namespace Welririx.UI.Web.Controls
 			return row;
 		}
 
+		/// <summary>A row: its key and cells.</summary>
 		public class GridRow
 		{
+			/// <summary>The row's key.</summary>
 			public object Key;
+			/// <summary>The row's cells in column order.</summary>
 			public GridCells Cells = new GridCells();
 		}
 
 		/// <summary>The cells of a row, by index, column ID or Bind.</summary>
 		public class GridCells : List<GridCell>
 		{
+			/// <summary>The cell of the column with that ID or Bind.</summary>
 			public GridCell this[string name] { get { return Find(c => c.Column.ID == name || c.Column.Bind == name); } }
 		}
 
+		/// <summary>A value in a column.</summary>
 		public class GridCell
 		{
+			/// <summary>The cell's column.</summary>
 			public GridColumn Column;
+			/// <summary>The cell's value.</summary>
 			public object Value;
 		}
 	}

@@ -63,6 +63,7 @@ namespace Welririx.UI.Web.Controls
 
 		/// <summary>The heading; the view's title stands in when missing, and it for the title.</summary>
 		public string HeaderTitle { get; set; }
+		/// <summary>The applet the page shows.</summary>
 		public VisualApplet Applet { get; set; }
 
 		protected override void OnPreInit(EventArgs e)
