@@ -115,15 +115,15 @@ namespace Welririx.Core.Business
 			for (int i = 0; i < props.Count; i++)
 			{
 				PropertyInfo p = props[i];
-				if (IsComponent(p) && p.Name != skip)
+				if (!IsComponent(p))
+					p.SetValue(this, row[i] ?? (p.PropertyType == typeof(string) ? null : Activator.CreateInstance(p.PropertyType)), null);
+				else if (p.Name != skip)
 				{
 					BusinessComponent component = (BusinessComponent)Activator.CreateInstance(p.PropertyType);
 					component.Key = (int)(row[i] ?? 0);
 					component.LoadByKey();
 					p.SetValue(this, component, null);
 				}
-				else if (!IsComponent(p))
-					p.SetValue(this, row[i] ?? (p.PropertyType == typeof(string) ? null : Activator.CreateInstance(p.PropertyType)), null);
 			}
 		}
 

@@ -129,8 +129,13 @@ namespace Welririx.UI.Web.Controls
 			{
 				writer.Write("</tr><tr><td><input type=\"checkbox\" name=\"{0}$sel\" value=\"{1}\"/></td>", UniqueID, i);
 				foreach (GridState.GridCell cell in state.Rows[i].Cells)
-					writer.Write(cell.Column.ZoomMoniker == null ? "<td>{0}</td>" : "<td><a href=\"{1}\">{0}</a></td>",
-						HttpUtility.HtmlEncode(ControlTree.Show(cell.Value)), Page.ClientScript.GetPostBackClientHyperlink(this, i.ToString()));
+				{
+					string text = HttpUtility.HtmlEncode(ControlTree.Show(cell.Value));
+					if (cell.Column.ZoomMoniker == null)
+						writer.Write("<td>{0}</td>", text);
+					else
+						writer.Write("<td><a href=\"{0}\">{1}</a></td>", Page.ClientScript.GetPostBackClientHyperlink(this, i.ToString()), text);
+				}
 			}
 			writer.Write("</tr>");
 			if (AllowAdd)
