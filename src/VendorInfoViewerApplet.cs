@@ -228,7 +228,7 @@ namespace Welririx.Resources
 					}
 					else
 					{
-						base.DefaultUpdateRule();
+						result = base.DefaultUpdateRule();
 				
 					}
 				}

@@ -270,10 +270,10 @@ namespace Welririx.Resources
 
 			foreach (int i in KeysToDelete)
 			{
-				result = DeleteVendor(i);
+				result += DeleteVendor(i);
 			}
 			Core.ServerApplication.Strings.LoadLocalString(ref sMessage, this, "VendorDeleteSuccessfully");
-			OpenMessageBox(sMessage);
+			OpenMessageBox(result.IsSuccess ? sMessage : result.Description);
 			return result;
 		}
 
@@ -377,7 +377,7 @@ namespace Welririx.Resources
 
 					foreach (int i in KeysToExpire)
 					{
-						result = DoVendorExpire(i, d);
+						result += DoVendorExpire(i, d);
 					}
 				}
 			}

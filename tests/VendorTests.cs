@@ -63,6 +63,17 @@ namespace Welririx.Tests
 			}
 		}
 
+		/// <summary>Makes the database refuse action on the Vendor rows that match when, as a row in use would.</summary>
+		static void Refuse(string action, string when)
+		{
+			using (SqliteConnection conn = Database.Open())
+			using (SqliteCommand cmd = conn.CreateCommand())
+			{
+				cmd.CommandText = "CREATE TRIGGER Refuse" + action + " BEFORE " + action + " ON Vendor WHEN " + when + " BEGIN SELECT RAISE(ABORT, 'in use'); END";
+				cmd.ExecuteNonQuery();
+			}
+		}
+
 		T Start<T>(EventDelegate callback, params object[] args) where T : VisualApplet
 		{
 			context.CallApplet(typeof(T).FullName, null, callback, args);
@@ -183,6 +194,7 @@ namespace Welririx.Tests
 		{
 			Saved("V1");
 			Saved("V2");
+			Saved("V3");
 			VendorLookUpApplet lookUp = Start<VendorLookUpApplet>(null);
 			GridState grid = Search(lookUp, "SearchEdit_uc_", true);
 			lookUp.FireEvent("OnVendorDelete", null);
@@ -195,6 +207,15 @@ namespace Welririx.Tests
 			Assert.AreEqual("Search.aspx", lookUp.VContext.Page.ViewPage);
 			Assert.IsNull(Loaded("V1"));
 			Assert.IsNotNull(Loaded("V2"));
+			Assert.AreEqual("The selected vendors were deleted.", context.Messages.Last());
+
+			Refuse("DELETE", "old.Code = 'V2'");
+			Tick(grid, "V2", "V3");
+			lookUp.FireEvent("OnVendorDelete", null);
+			lookUp.FireEvent("OnConfirmOK", null);
+			StringAssert.Contains("in use", context.Messages.Last());
+			Assert.IsNotNull(Loaded("V2"));
+			Assert.IsNull(Loaded("V3"));
 		}
 
 		[Test]
@@ -281,9 +302,10 @@ namespace Welririx.Tests
 		public void AnAddedManufacturerRowIsLoadedByItsCode()
 		{
 			VendorApplet applet = Start<VendorApplet>(null);
-			GridState grid = new GridState { Bind = "Vendor.VendorManufacturers", Columns = new[] { new GridColumn { ID = "gcManufacturerID", Bind = "Manufacturer.Code" } } };
-			grid.AddedRows.Add(grid.NewRow(null, new object[] { "M02" }));
-			grid.AddedRows.Add(grid.NewRow(null, new object[] { "M99" }));
+			GridState grid = new GridState { Bind = "Vendor.VendorManufacturers",
+				Columns = new[] { new GridColumn { ID = "gcManufacturerID", Bind = "Manufacturer.Code" }, new GridColumn { Bind = "Manufacturer.Name" } } };
+			grid.AddedRows.Add(grid.NewRow(null, new object[] { "M02", "" }));
+			grid.AddedRows.Add(grid.NewRow(null, new object[] { "M99", "Nobody" }));
 			applet.AddGridRows(grid);
 			IVendor vendor = (IVendor)applet.CompList.GetByID("Vendor");
 			Assert.AreEqual("Bolt Works", vendor.VendorManufacturers.Cast<IVendorManufacturer>().Single().Manufacturer.Name);
@@ -299,6 +321,10 @@ namespace Welririx.Tests
 			Assert.AreEqual("V10", vendor.Code);
 			vendor.ExpireDate = Today;
 			Assert.IsTrue(viewer.FireEvent("DefaultUpdateRule", null).IsSuccess);
+			Assert.AreEqual(Today, Loaded("V10").ExpireDate);
+			Refuse("UPDATE", "old.Code = 'V10'");
+			vendor.ExpireDate = Today.AddDays(1);
+			Assert.IsFalse(viewer.FireEvent("DefaultUpdateRule", null).IsSuccess);
 			Assert.AreEqual(Today, Loaded("V10").ExpireDate);
 
 			vendor.Code = "V2";
@@ -353,14 +379,14 @@ namespace Welririx.Tests
 		}
 
 		/// <summary>The zoom link of a status page for vendor key, shown as the page shows it.</summary>
-		TextButton StatusZoom(int key, int zoomKey)
+		TextButton StatusZoom(int key, object zoomKey)
 		{
 			VendorCreateStatusApplet status = Start<VendorCreateStatusApplet>(null, false, true, key, "Created.", "Open V1", "Done.",
 				"Welririx.Resources.VendorInfoViewerApplet", zoomKey);
 			Assert.AreEqual("VendorCreateStatus.aspx", status.VContext.Page.ViewPage);
 			TextButton zoom = new TextButton { ID = "tbZoomMsg" };
 			OnPage(status, new TextButton { ID = "tbBeginMsg" }, zoom, new TextButton { ID = "tbEndMsg" });
-			status.Load();
+			Assert.IsTrue(status.Load().IsSuccess);
 			return zoom;
 		}
 
@@ -369,6 +395,7 @@ namespace Welririx.Tests
 		{
 			int key = Saved("V1").VendorKey;
 			Assert.IsNull(StatusZoom(key, 1).ClickCommand);
+			Assert.IsNull(StatusZoom(key, null).ClickCommand);
 			TextButton zoom = StatusZoom(key, key);
 			Assert.AreEqual("Open V1", zoom.Text);
 			zoom.ClickCommand.Execute(context.Views.Last().Applet);

@@ -111,7 +111,7 @@ namespace Welririx.Resources
 				string sEndMessage = (string)this.GetStateValue("EndMessage");
 				string sZoomMoniker = (string)this.GetStateValue("ZoomMoniker");
 				int theKey = (int)this.GetStateValue("TheKey");
-				int iZoomKey = (int)this.GetStateValue("ZoomKey");
+				int iZoomKey = (int)(this.GetStateValue("ZoomKey") ?? 0);
 
 				TextButton tbBeginMsg = (TextButton) FindControl("tbBeginMsg");
 				TextButton tbEndMsg = (TextButton) FindControl("tbEndMsg");

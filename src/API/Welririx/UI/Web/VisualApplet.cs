@@ -287,7 +287,7 @@ namespace Welririx.UI.Web
 		protected virtual Result SetDefaultValues() { return Result.Success; }
 		protected virtual Result InitialLoad() { return Result.Success; }
 
-		/// <summary>A new item in the grid's collection per added row, cells set by column Bind; a component whose Code was set is loaded by ID.</summary>
+		/// <summary>A new item in the grid's collection per added row, cells set by column Bind; a component whose Code was set is loaded by ID, and its row left out when not found.</summary>
 		protected virtual Result BindAddedGridRows(GridState grid, out bool bContinue)
 		{
 			Result res = Result.Success;
@@ -295,14 +295,14 @@ namespace Welririx.UI.Web
 			foreach (GridState.GridRow row in grid.AddedRows)
 			{
 				object item = Activator.CreateInstance(items.ItemType);
-				Result found = Result.NoDataFound;
+				Result found = null;
 				foreach (GridState.GridCell cell in row.Cells.Where(c => !"".Equals(c.Value ?? "")))
 				{
 					res += SetPath(item, cell.Column.Bind, cell.Value);
-					found = !cell.Column.Bind.EndsWith(".Code") ? Result.Success
+					found = !cell.Column.Bind.EndsWith(".Code") ? found ?? Result.Success
 						: ((IBusinessComponent)GetPath(item, cell.Column.Bind.Substring(0, cell.Column.Bind.Length - 5))).LoadByID();
 				}
-				if (!found.IsNoDataFound)
+				if (found != null && !found.IsNoDataFound)
 					res += items.Add(item);
 			}
 			bContinue = res.IsSuccess;
