@@ -63,15 +63,15 @@ namespace Welririx.Resources
 		/// Check if the selected contact is already added to the collection
 		/// </summary>
 		/// <param name="aVendor">The vendor whose contacts are checked.</param>
-		/// <param name="sKey">The contact key to look for.</param>
+		/// <param name="contactKey">The contact key to look for.</param>
 		/// <returns>True if the contact is already added, otherwise false.</returns>
-		private bool IsDuplicateContact(IVendor aVendor, int sKey)
+		private bool IsDuplicateContact(IVendor aVendor, int contactKey)
 		{
 			bool isDuplicateContact = false;
 
 			foreach(IVendorContact clvendContact in aVendor.VendorContact)
 			{
-				if(sKey == clvendContact.Contact.ContactKey)
+				if(contactKey == clvendContact.Contact.ContactKey)
 				{
 					
 					isDuplicateContact = true;
@@ -94,7 +94,7 @@ namespace Welririx.Resources
 			try
 			{
 				res = SetViewPage(this.PagePath + "/CreateVendor.aspx");
-				this.CurrentPage=(string) "CreateVendor.aspx";
+				this.CurrentPage="CreateVendor.aspx";
 			}
 			catch(Exception ex)
 			{
@@ -149,19 +149,19 @@ namespace Welririx.Resources
 			if (VContext.Page.ViewPage == "CreateVendor.aspx")
 
 			{
-				ComponentCollection objPL = (ComponentCollection)GetComponentProperty(grid.Bind);
+				ComponentCollection objManufacturers = (ComponentCollection)GetComponentProperty(grid.Bind);
 				string key = null;
 
 				foreach (GridState.GridRow row in grid.AddedRows)
 				{
-					key = (row.Cells["gcManufacturerID"].Value).ToString();
+					key = row.Cells["gcManufacturerID"].Value.ToString();
 					
-					foreach (IVendorManufacturer emp in objPL)
+					foreach (IVendorManufacturer manuf in objManufacturers)
 					{
 						
-						if (emp.Manufacturer.Code == key)
+						if (manuf.Manufacturer.Code == key)
 						{
-							res += emp.Manufacturer.LoadByID();
+							res += manuf.Manufacturer.LoadByID();
 							break;
 						}
 					}
@@ -249,7 +249,7 @@ namespace Welririx.Resources
 		public Result OnDeleteContact (params object[] obj)
 		{
 			Result res = Result.Success;
-			IVendor theVendor = (IVendor) CompList.GetByID("Vendor");	
+			IVendor theVendor = (IVendor) CompList.GetByID(m_VENDOR);	
 			IVendorContact theCont=null;
 			
 			GridState gs = (GridState)GetControlValue("gdContacts");
@@ -286,7 +286,7 @@ namespace Welririx.Resources
 						
 			if (obj.Length>0)
 			{
-				IVendor theVendor = (IVendor) CompList.GetByID("Vendor");	
+				IVendor theVendor = (IVendor) CompList.GetByID(m_VENDOR);	
 				IVendorContact contact = (IVendorContact) obj[0];
 
 				if ((theVendor!=null)&&(contact!=null)&&(contact.Contact.ContactKey!=1))
@@ -380,7 +380,7 @@ namespace Welririx.Resources
 
 			if(parameters!=null && parameters.Length>0)
 			{
-				string localValue = (string) parameters[0].ToString(); 
+				string localValue = parameters[0].ToString(); 
 			
 				object sourceId =  this.GetStateValue("SV_SourceId");
 			
