@@ -147,15 +147,15 @@ namespace Welririx.Resources
 		/// Determines if we've already connected this Contact to this Vendor
 		/// </summary>
 		/// <param name="aVendor"></param>
-		/// <param name="sKey"></param>
+		/// <param name="contactKey"></param>
 		/// <returns></returns>
-		private bool IsDuplicateContact(IVendor aVendor, int sKey)
+		private bool IsDuplicateContact(IVendor aVendor, int contactKey)
 		{
 			bool result = false;
 
 			foreach (IVendorContact oVendContact in aVendor.VendorContact)
 			{
-				if (sKey == oVendContact.Contact.ContactKey)
+				if (contactKey == oVendContact.Contact.ContactKey)
 				{
 					result = true;
 					break;
@@ -174,7 +174,7 @@ namespace Welririx.Resources
 		{
 			Core.Result result = Core.Result.Success;
 
-			bool result2 = false;
+			bool isDuplicate = false;
 
 			IVendor oVendNew = (IVendor)NewComponent("Welririx.Resources.Vendor");
 
@@ -184,20 +184,20 @@ namespace Welririx.Resources
 			{
 				if (oVendNew != null)
 				{
-					int sVendKeyX = (int)oVendor.GetProperty("VendorKey");
-					if (sVendKeyX > 1)
+					int nVendKey = (int)oVendor.GetProperty("VendorKey");
+					if (nVendKey > 1)
 					{
 						result = oVendNew.LoadByID();
 						if ((result.IsSuccess) && (!result.IsNoDataFound) &&
-							((int)oVendNew.GetProperty("VendorKey") != sVendKeyX))
+							((int)oVendNew.GetProperty("VendorKey") != nVendKey))
 						{
-							result2 = true;
+							isDuplicate = true;
 						}
 					}
 				}
 			}
 
-			return result2;
+			return isDuplicate;
 		}
 
 		/// <summary>
@@ -360,7 +360,7 @@ namespace Welririx.Resources
 				foreach(int nKey in gs.DeletedKeys) 
 				{
 					oVendContact = null;
-					foreach(IVendorContact oVendContactIter in (IEnumerable)(oVendor.VendorContact))
+					foreach(IVendorContact oVendContactIter in oVendor.VendorContact)
 					{
 						if (oVendContactIter.Contact.ContactKey == nKey)
 						{
@@ -407,7 +407,7 @@ namespace Welririx.Resources
 				foreach(string sKey in gs.DeletedKeys) 
 				{
 					oVendMfg = null;
-					foreach(IVendorManufacturer oVendMfgIter in (IEnumerable)(oVendor.VendorManufacturers))
+					foreach(IVendorManufacturer oVendMfgIter in oVendor.VendorManufacturers)
 					{
 						if (oVendMfgIter.Manufacturer.Code == sKey)
 						{
@@ -447,10 +447,10 @@ namespace Welririx.Resources
 			Core.Result result = Core.Result.Success;
 			string sourceID = VContext.SourceID;
 			SaveStateValue("SV_SourceId", sourceID);
-			string aliasColl = (string)GetControlValueContaining(sourceID);
+			string mfgCode = (string)GetControlValueContaining(sourceID);
 
 			result = CallChildApplet("Welririx.Resources.ManufacturerPopupApplet",
-				new Events.EventDelegate(OnManufacturerPopupClosed), aliasColl);
+				new Events.EventDelegate(OnManufacturerPopupClosed), mfgCode);
 			return result;
 		}
 
