@@ -75,7 +75,7 @@ namespace Welririx.Resources
                 EditBox ebExpiredDate = (EditBox)FindControl("ebExpiredDate");
                 if (ebExpiredDate != null)
                 {
-                    ebExpiredDate.Text = (ServerApplication.GetDateNow()).ToShortDateString();
+                    ebExpiredDate.Text = ServerApplication.GetDateNow().ToShortDateString();
                 }
             }
 
@@ -159,7 +159,7 @@ namespace Welririx.Resources
 		{
 			string id = "";
 			ArrayList vendKeyList = new ArrayList();
-			string mmsg = "";
+			string sMessage = "";
 
 			foreach (System.Collections.DictionaryEntry de in VContext.ControlValues)
 			{
@@ -197,19 +197,19 @@ namespace Welririx.Resources
 						else
 						{
 							ServerApplication.Strings.LoadLocalString(
-								ref mmsg,
+								ref sMessage,
 								this,
 								"SelectGridFirst");		//Select Grid 1st, Then do this operation.
-							OpenMessageBox(mmsg);
+							OpenMessageBox(sMessage);
 						}
 					}
 					else
 					{
 						ServerApplication.Strings.LoadLocalString(
-							ref mmsg,
+							ref sMessage,
 							this,
 							"SelectGridFirst");		//Select Grid 1st, Then do this operation.
-						OpenMessageBox(mmsg);
+						OpenMessageBox(sMessage);
 					}
 				}
 				catch (Exception ex)
@@ -243,11 +243,8 @@ namespace Welririx.Resources
 		{
 			Core.Result result = Core.Result.Success;
 			string sMessage = "";
-			KeysToDelete = new ArrayList();
-			ArrayList TempKeys = new ArrayList();
 
-			result = GetVendorKeys(out TempKeys);
-			KeysToDelete = TempKeys;
+			result = GetVendorKeys(out KeysToDelete);
 
 			if (KeysToDelete.Count > 0)
 			{
@@ -320,11 +317,8 @@ namespace Welririx.Resources
 		{
 			Core.Result result = Core.Result.Success;
 			string sMessage = "";
-			KeysToExpire = new ArrayList();
-			ArrayList TempKeys = new ArrayList();
 
-			result = GetVendorKeys(out TempKeys);
-			KeysToExpire = TempKeys;
+			result = GetVendorKeys(out KeysToExpire);
 
 			if (KeysToExpire.Count > 0)
 			{
@@ -373,11 +367,9 @@ namespace Welririx.Resources
 			{
 				if (KeysToExpire.Count > 0)
 				{
-					DateTime d = date;
-
 					foreach (int i in KeysToExpire)
 					{
-						result += DoVendorExpire(i, d);
+						result += DoVendorExpire(i, date);
 					}
 				}
 			}
