@@ -36,7 +36,7 @@ namespace Welririx.Resources
 		}
 	
 		/// <summary>
-		/// Checks whether the the CheckContinue is OK.
+		/// Checks whether the CheckContinue is OK.
 		/// </summary>
 		/// <returns> Result indicating success/fail.</returns>
 		protected override Result CheckContinue()
@@ -56,7 +56,7 @@ namespace Welririx.Resources
 							object contactKey = GetDelegateProperty(myChild, "PrimaryKey");
 							if( (contactKey is int) && (myChild.Bind != null && myChild.Bind.Length > 0) )
 							{
-								SetComponentProperty(myChild.Bind, (int)contactKey);																
+								SetComponentProperty(myChild.Bind, contactKey);																
 
 								IVendorContact clVendContact = (IVendorContact)CompList.GetByID(m_VENDORCNTC);
 								if(clVendContact != null)

@@ -53,7 +53,7 @@ namespace Welririx.Resources
 		#endregion
 		#region Protected Methods
 		/// <summary>
-		/// Sets the deafult values
+		/// Sets the default values
 		/// </summary>
 		/// <returns> Result indicating success/fail.</returns>
 		protected override Result SetDefaultValues()
@@ -79,7 +79,7 @@ namespace Welririx.Resources
 			return res;
 		}
 		/// <summary>
-		/// Gets the mainBuassiness object.
+		/// Gets the main business object.
 		/// </summary>
 		/// <param name="BusObjColl">Receives the page and business object collection.</param>
 		/// <returns> Result indicating success.</returns>
@@ -110,7 +110,6 @@ namespace Welririx.Resources
 				string sZoomMessage = (string)this.GetStateValue("ZoomMessage");
 				string sEndMessage = (string)this.GetStateValue("EndMessage");
 				string sZoomMoniker = (string)this.GetStateValue("ZoomMoniker");
-				int theKey = (int)this.GetStateValue("TheKey");
 				int iZoomKey = (int)(this.GetStateValue("ZoomKey") ?? 0);
 
 				TextButton tbBeginMsg = (TextButton) FindControl("tbBeginMsg");
@@ -163,9 +162,7 @@ namespace Welririx.Resources
 
 				if(sEndMessage != null)
 				{
-					{
-						this.SaveStateValue("EndMessage", sEndMessage);
-					}
+					this.SaveStateValue("EndMessage", sEndMessage);
 				}
 				
 				if(objKey != null)
@@ -181,9 +178,8 @@ namespace Welririx.Resources
 					this.SaveStateValue("ZoomKey", (int) objZoomKey);
 				}
 
-				int key = (int)objKey;
 				IVendor lvendor = (IVendor) CompList.GetByID(m_VENDOR);
-				lvendor.VendorKey = key;
+				lvendor.VendorKey = (int)objKey;
 				res = lvendor.LoadByKey();
 
 				if(res.IsSuccess) 
